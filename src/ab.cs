@@ -1,0 +1,9 @@
+/// <summary>
+/// Has only an empty constructor.
+/// </summary>
+internal class ab
+{
+	public ab()
+	{
+	}
+}
