@@ -276,6 +276,9 @@ public class InitializeWorld : MonoBehaviour {
 			Ch.c0_position  = split[5];
 			Ch.c0_side = 1;
 			
+			// A game saved on the AI's turn asks it again, as a new game does for black.
+			if (TypeOfGame == 1 && MovingTurn != SelectedSide) Mov.SendToAi();
+			
 			PMov.IsMoving = true;
 			Camera2D.enabled = false;
 			

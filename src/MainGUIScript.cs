@@ -471,11 +471,11 @@ public class MainGUIScript : MonoBehaviour {
 	// Difficulty pressed
 	public void DiffPressed (string s) {
 		NowDiff = PP.GetDiff();
-		// "meno" lowers and "piu" raises the stored value, within 0 to 4.
-		if ((NowDiff > 0) && (s == "meno")) {
+		// "meno" lowers and "piu" raises the stored value, within 1 to 5.
+		if ((NowDiff > 1) && (s == "meno")) {
 			NowDiff--;
 		}
-		if ((NowDiff < 4) && (s == "piu")) {
+		if ((NowDiff < 5) && (s == "piu")) {
 			NowDiff++;
 		}
 		PP.SetDiff (NowDiff);
