@@ -13,19 +13,24 @@ public static class Host
 	public static string Run(string line)
 	{
 		string[] words = line.Trim().Split(' ');
-		string arg = words.Length > 1 ? words[1] : "";
-		GameObject target = GameObject.Find(arg);
+		string arg = words.Length > 1 ? words[1] : "", answer = "";
 		float seconds;
+		// A press or click reaches the scene in the next frame, as Unity's input does.
 		switch (words[0]) {
 			case "press":
-				if (target == null || target.GetComponent<Button>() == null) return "No active button " + arg;
-				if (target.GetComponent<Button>().onClick != null) target.GetComponent<Button>().onClick();
-				Runtime.Frame();
-				return "";
+				Runtime.Frame(() => {
+					GameObject button = GameObject.Find(arg);
+					if (button == null || button.GetComponent<Button>() == null) answer = "No active button " + arg;
+					else if (button.GetComponent<Button>().onClick != null) button.GetComponent<Button>().onClick();
+				});
+				return answer;
 			case "click":
-				if (target == null || target.GetComponent<Collider>() == null) return "No square " + arg;
-				Runtime.Click(new Vector3(target.transform.position.x, target.transform.position.z, 0));
-				return "";
+				Runtime.Frame(() => {
+					GameObject square = GameObject.Find(arg);
+					if (square == null || square.GetComponent<Collider>() == null) answer = "No square " + arg;
+					else Runtime.Click(new Vector3(square.transform.position.x, square.transform.position.z, 0));
+				});
+				return answer;
 			case "wait":
 				if (!float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait takes seconds";
 				for (float end = Time.time + seconds; Time.time < end && !Runtime.Quitting;) Runtime.Frame();

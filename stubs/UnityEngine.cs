@@ -302,11 +302,13 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Scripts(Objects, false)) Send(b, "Awake");
 		}
 
-		/// One frame: Start then Update of enabled scripts, coroutines, OnGUI, destroys, LoadLevel.
-		public static void Frame()
+		/// One frame: Start of new scripts, the player's input, Update of enabled scripts,
+		/// coroutines, OnGUI, destroys, LoadLevel.
+		public static void Frame(Action input = null)
 		{
 			Time.time += Time.deltaTime;
 			foreach (MonoBehaviour b in Scripts(Objects, true).Where(b => !b.started)) { b.started = true; Send(b, "Start"); }
+			if (input != null) input();
 			foreach (MonoBehaviour b in Scripts(Objects, true)) Send(b, "Update");
 			foreach (var c in coroutines.ToList())
 				if (!c.Key.gameObject.destroyed && Time.time >= resumeAt[c.Value]) Step(c.Key, c.Value);
@@ -322,12 +324,11 @@ namespace UnityEngine
 			if (PendingLevel != null) { string level = PendingLevel; PendingLevel = null; LoadLevel(level); }
 		}
 
-		/// A click of the mouse's left button at a screen point, delivered for one frame.
+		/// A click of the mouse's left button at a screen point, for the frame's input.
 		public static void Click(Vector3 screenPoint)
 		{
 			Input.mousePosition = screenPoint;
 			Input.clicked = true;
-			Frame();
 		}
 
 		internal static void StartCoroutine(MonoBehaviour owner, IEnumerator routine)
