@@ -110,7 +110,7 @@ public class MenuTests
 		Do("press Start", "press PlayMenu", "press Play", "wait 11.2", "press Back", "press Menu", "press Start");
 		Assert.Equal("menu", Runtime.SceneName);
 		Assert.Equal("2 lives remaining", Text("LifeText"));
-		Assert.StartsWith("Next life in: 59:", Text("LifeTextTime"));
+		Assert.Matches("^Next life in: (60:00|59:5[0-9])$", Text("LifeTextTime"));
 		Assert.True(Shown("Video"));
 
 		PlayerPrefs.SetString("LastTimeZ", string.Format("{0:yyyyMMddHHmmss}", DateTime.Now.AddSeconds(-3601)));
