@@ -19,9 +19,10 @@ public static class Host
 		switch (words[0]) {
 			case "press":
 				Runtime.Frame(() => {
-					GameObject button = GameObject.Find(arg);
-					if (button == null || button.GetComponent<Button>() == null) answer = "No active button " + arg;
-					else if (button.GetComponent<Button>().onClick != null) button.GetComponent<Button>().onClick();
+					GameObject found = GameObject.Find(arg);
+					Button button = found == null ? null : found.GetComponent<Button>();
+					if (button == null) answer = "No active button " + arg;
+					else if (button.onClick != null) button.onClick();
 				});
 				return answer;
 			case "click":

@@ -18,28 +18,15 @@ namespace Rensavia.Chess.Engine
         /// </summary>
         public static string BestMove(string fen, int depth)
         {
-            Board board = new Board(fen);
             string best = "";
-            int alpha = -2 * Mate;
-            foreach (ValuedMove vm in Ordered(board))
-            {
-                int side = board.Side;
-                HistoryMove h = board.MakeMove(vm.move);
-                if (!board.InCheck(side))
-                {
-                    int score = -AlphaBeta(board, depth - 1, -2 * Mate, -alpha, 1);
-                    if (score > alpha || best == "")
-                    {
-                        alpha = score;
-                        best = vm.move.ToString();
-                    }
-                }
-                board.UnmakeMove(h);
-            }
+            AlphaBeta(new Board(fen), depth, -2 * Mate, 2 * Mate, 0, ref best);
             return best;
         }
 
-        static int AlphaBeta(Board board, int depth, int alpha, int beta, int ply)
+        /// <summary>
+        /// The score for the side to move; at the root (ply 0) the move that raises alpha is kept.
+        /// </summary>
+        static int AlphaBeta(Board board, int depth, int alpha, int beta, int ply, ref string best)
         {
             if (depth <= 0)
                 return board.InCheck(board.Side) && board.LegalMoves().Count == 0 ? -Mate + ply : Evaluate(board);
@@ -51,7 +38,12 @@ namespace Rensavia.Chess.Engine
                 if (!board.InCheck(side))
                 {
                     anyLegal = true;
-                    alpha = Math.Max(alpha, -AlphaBeta(board, depth - 1, -beta, -alpha, ply + 1));
+                    int score = -AlphaBeta(board, depth - 1, -beta, -alpha, ply + 1, ref best);
+                    if (score > alpha)
+                    {
+                        alpha = score;
+                        if (ply == 0) best = vm.move.ToString();
+                    }
                 }
                 board.UnmakeMove(h);
                 if (alpha >= beta) return alpha;
