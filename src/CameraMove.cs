@@ -87,8 +87,9 @@ public class CameraMove : MonoBehaviour {
 	
 	
 	public void ReturnCamera() {
-		// Each call starts a new coroutine, so repeated calls before CanMo clears queue several
-		// returns.
+		// Cleared here, not when the return lands, so Update starts one return and a new close-up
+		// can set it again meanwhile.
+		CanMo = false;
 		StartCoroutine (Kak ());
 	}
 	private IEnumerator Kak() {
@@ -101,7 +102,6 @@ public class CameraMove : MonoBehaviour {
 	
 		Camera3DGO.camera.rect = new Rect (0,0,1,1);
 		Camera2D.camera.enabled = true;
-		CanMo = false;
 		
 		// Restores normal game speed in case the capture sequence slowed time.
 		Time.timeScale = 1;

@@ -153,6 +153,11 @@ public class PiecesMovement : MonoBehaviour {
 			CapturedPieceGO = GameObject.Find ("Piece" + SquareDest);
 			AnimPieceDie = CapturedPieceGO.transform.GetComponent<ControllerAnimator>();
 		}
+		// A pawn that changes file onto an empty square takes en passant the pawn beside it.
+		else if(WhatAt.Substring(1,1) == "p" && SquareOrigin.Substring(0,1) != SquareDest.Substring(0,1)) {
+			CapturedPieceGO = GameObject.Find ("Piece" + SquareDest.Substring(0,1) + SquareOrigin.Substring(1,1));
+			AnimPieceDie = CapturedPieceGO.transform.GetComponent<ControllerAnimator>();
+		}
 	}	
 
 	private void Walk() {

@@ -93,6 +93,15 @@ public class GameTests
 	}
 
 	[Fact]
+	public void EnPassantTakesThePawnBeside()
+	{
+		Resume(1, -1, "wKa1;wBa2;wpe5;bKg8;bRh8;bBf8;bpg7;bph7;bpd7;");
+		Do("wait 4", "click e5", "click d6", "wait 4");
+		Assert.Null(Piece("d5"));
+		Assert.Equal("OW/Pawn", Art("d6"));
+	}
+
+	[Fact]
 	public void ExitCinematicReturnsTheViewAtOnce()
 	{
 		Resume(1, 1, "wKa1;wRd1;bKh8;bpd5;");
