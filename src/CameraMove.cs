@@ -90,9 +90,9 @@ public class CameraMove : MonoBehaviour {
 		// Cleared here, not when the return lands, so Update starts one return and a new close-up
 		// can set it again meanwhile.
 		CanMo = false;
-		StartCoroutine (Kak ());
+		StartCoroutine (ReturnAfterDelay ());
 	}
-	private IEnumerator Kak() {
+	private IEnumerator ReturnAfterDelay() {
 		// The half-second delay lets the capture shot linger before the view snaps back.
 		yield return new WaitForSeconds (0.5f);
 		SceneGUI.ExitCinematic();
