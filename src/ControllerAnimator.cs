@@ -14,7 +14,7 @@ public class ControllerAnimator : MonoBehaviour {
 	
 	
 	/* Random cicle between Idle Regular and Spellcast animation */
-	int RandomBinary() { int Low = 0; int High = 2; return Random.Range(Low, High); }
+	int RandomBinary() { return Random.Range(0, 2); }
 
 
 	

@@ -202,7 +202,7 @@ public class MainGUIScript : MonoBehaviour {
 		// CountLife hides the timer.
 		if (PP.MaxLife > PP.NowLife) {
 			// Get next live
-			int MinTemp = int.Parse(Mathf.Floor(PP.TimeToRestore/60).ToString());
+			int MinTemp = PP.TimeToRestore/60;
 			int MinRem = PP.TimeToRestore - MinTemp*60;
 			string MinText = string.Empty;
 
