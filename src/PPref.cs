@@ -90,8 +90,7 @@ public class PPref : MonoBehaviour {
 	}
 
 	public void AddLife() {
-		// The cap of 3 matches the MaxLife set in Start.
-		if(PlayerPrefs.GetInt("Life") < 3) {
+		if(PlayerPrefs.GetInt("Life") < MaxLife) {
 			PlayerPrefs.SetInt("Life",PlayerPrefs.GetInt("Life") + 1);
 			PlayerPrefs.Save();
 		}
